@@ -119,6 +119,17 @@ namespace DocuPagePro
 		private int iDelay = 0;
 		#endregion
 
+		#region Main
+		/// <summary>
+		/// The main entry point for the application.
+		/// </summary>
+		[STAThread]
+		static void Main() 
+		{
+			Application.Run(new frmMain());
+		}
+		#endregion
+
 		#region Constructor/Destructor
 		public frmMain ( )
 		{
@@ -3025,7 +3036,7 @@ namespace DocuPagePro
 
 			bool bCreateHierarchy	= Tmpl.pCreateHierarchy;
 			bool bAllowVersions		= Tmpl.pAllowVersions;
-			string strMaxVersions	=Tmpl.pMaxVersions;
+			string strMaxVersions	=Tmpl.pMaxVersions.ToString();
 			bool bRenameFiles = Tmpl.pRenameFiles;
 			
 			int iExpiration = Tmpl.pExpirationYears;
@@ -3254,7 +3265,7 @@ namespace DocuPagePro
 
 			bool bCreateHierarchy	= Tmpl.pCreateHierarchy;
 			bool bAllowVersions		= Tmpl.pAllowVersions;
-			string strMaxVersions	=Tmpl.pMaxVersions;
+			string strMaxVersions	=Tmpl.pMaxVersions.ToString();
 			bool bRenameFiles = Tmpl.pRenameFiles;
 			
 			int iExpiration = Tmpl.pExpirationYears;

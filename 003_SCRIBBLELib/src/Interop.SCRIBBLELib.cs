@@ -474,7 +474,7 @@ namespace SCRIBBLELib {
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
     [System.Runtime.InteropServices.ComSourceInterfaces("SCRIBBLELib._DImageViewerEvents\0\0")]
     [System.Runtime.InteropServices.TypeLibType(((short)(34)))]
-    public class ImageViewerClass : _DImageViewer, ImageViewer, _DImageViewerEvents_Event {
+    public partial class ImageViewerClass : _DImageViewer, ImageViewer, _DImageViewerEvents_Event {
         
         /// <summary>
         /// These members have no managed body. InternalCall together with PreserveSig routes each
