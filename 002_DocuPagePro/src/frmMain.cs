@@ -1766,7 +1766,7 @@ namespace DocuPagePro
 					return false;
 				}
 		
-				lblDirectory.Text = openFileDialog1.FileName.Substring(0, openFileDialog1.FileName.LastIndexOf("\\")).ToString();
+				lblDirectory.Text = Path.GetDirectoryName(openFileDialog1.FileName);
 				strFileListExtension = openFileDialog1.FileName.Substring(openFileDialog1.FileName.LastIndexOf(".")).ToString();
 
 				fmask = "*" + strFileListExtension;
@@ -1874,7 +1874,7 @@ namespace DocuPagePro
 
 			foreach (FileInfo ifile in fdir.GetFiles(fExt))
 			{
-				fname = ifile.FullName.Substring(ifile.FullName.LastIndexOf("\\") + 1).ToString();
+				fname = ifile.Name;
 				listFiles.Items.Add(fname, true);
 				ndx = listFiles.Items.IndexOf(fname);
 				if (!reuse)

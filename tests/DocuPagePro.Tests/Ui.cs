@@ -1,0 +1,226 @@
+namespace DocuPagePro.Tests
+{
+	using System;
+	using System.Collections.Concurrent;
+	using System.Collections.Generic;
+	using System.Reflection;
+	using System.Runtime.ExceptionServices;
+	using System.Threading;
+	using System.Windows.Forms;
+
+	/// <summary>
+	/// Runs test code on one UI thread, as the program runs on one.
+	/// </summary>
+	public static class Ui
+	{
+		private static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+
+		static Ui()
+		{
+			Thread t = new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); });
+			t.IsBackground = true;
+			t.SetApartmentState(ApartmentState.STA);
+			t.Start();
+		}
+
+		public static void Run(Action act)
+		{
+			Exception err = null;
+			ManualResetEventSlim done = new ManualResetEventSlim();
+			work.Add(() => { try { act(); } catch (Exception e) { err = e; } finally { done.Set(); } });
+			if (!done.Wait(TimeSpan.FromMinutes(3)))
+			{
+				throw new TimeoutException("the UI thread did not come back");
+			}
+			if (err != null)
+			{
+				ExceptionDispatchInfo.Capture(err).Throw();
+			}
+		}
+
+		/// <summary>
+		/// Calls a private member, as a menu or button of the form does.
+		/// </summary>
+		public static object Call(object target, string method, params object[] args)
+		{
+			try
+			{
+				return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(target, args);
+			}
+			catch (TargetInvocationException e)
+			{
+				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				throw;
+			}
+		}
+
+		/// <summary>
+		/// Clicks a menu item or button through its handler.
+		/// </summary>
+		public static void Click(object target, string handler)
+		{
+			Call(target, handler, target, EventArgs.Empty);
+		}
+
+		public static T Get<T>(object target, string field)
+		{
+			return (T) target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
+		}
+	}
+
+	/// <summary>
+	/// Answers the modal windows that the program opens, in order, as a user would, and records
+	/// what each one showed. A window with no answer left is cancelled.
+	/// </summary>
+	public class Dialogs : IDisposable
+	{
+		public readonly List<string> Seen = new List<string>();
+		private readonly Queue<Action<Form>> answers;
+		private readonly List<Form> handled = new List<Form>();
+		private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+
+		public Dialogs(params Action<Form>[] answers)
+		{
+			this.answers = new Queue<Action<Form>>(answers);
+			this.timer.Interval = 50;
+			this.timer.Tick += this.Tick;
+			this.timer.Start();
+		}
+
+		public int Left
+		{
+			get { return this.answers.Count; }
+		}
+
+		public string All
+		{
+			get { return String.Join("\n", this.Seen); }
+		}
+
+		private void Tick(object sender, EventArgs e)
+		{
+			this.handled.RemoveAll(f => !f.Visible);
+			Form top = null;
+			foreach (Form f in Application.OpenForms)
+			{
+				if (f.Visible && f.Modal && !this.handled.Contains(f))
+				{
+					top = f;
+				}
+			}
+			if (top == null)
+			{
+				return;
+			}
+			this.handled.Add(top);
+			this.Seen.Add(Describe(top));
+			Action<Form> answer = this.answers.Count > 0 ? this.answers.Dequeue() : (f => f.DialogResult = DialogResult.Cancel);
+			// Answered from the message queue, so that a window the answer opens is answered too.
+			top.BeginInvoke(new MethodInvoker(() => answer(top)));
+		}
+
+		private static string Describe(Form f)
+		{
+			FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+			if (text != null)
+			{
+				return "MessageBox: " + text.GetValue(f);
+			}
+			List<string> labels = new List<string>();
+			Walk(f, c => { if (c is Label) labels.Add(c.Text); });
+			return f.GetType().Name + ": " + f.Text + " | " + String.Join(" | ", labels);
+		}
+
+		private static void Walk(Control c, Action<Control> act)
+		{
+			foreach (Control child in c.Controls)
+			{
+				act(child);
+				Walk(child, act);
+			}
+		}
+
+		private static T Find<T>(Form f, Func<T, bool> match) where T : Control
+		{
+			T found = null;
+			Walk(f, c => { if (found == null && c is T && match((T) c)) found = (T) c; });
+			if (found == null)
+			{
+				throw new InvalidOperationException("no such control on " + f.Text);
+			}
+			return found;
+		}
+
+		/// <summary>
+		/// Clicks the button with this text.
+		/// </summary>
+		public static Action<Form> Press(string button)
+		{
+			return f => Find<Button>(f, b => b.Text.Replace("&", "") == button).PerformClick();
+		}
+
+		/// <summary>
+		/// Fills the visible text boxes in tab order, then OK.
+		/// </summary>
+		public static Action<Form> Type(params string[] values)
+		{
+			return f =>
+			{
+				List<TextBox> boxes = new List<TextBox>();
+				Walk(f, c => { if (c is TextBox && c.Visible) boxes.Add((TextBox) c); });
+				boxes.Sort((a, b) => a.TabIndex.CompareTo(b.TabIndex));
+				for (int i = 0; i < values.Length; i++)
+				{
+					boxes[i].Text = values[i];
+				}
+				Press("OK")(f);
+			};
+		}
+
+		/// <summary>
+		/// Picks an item of the visible list or combo box, then OK.
+		/// </summary>
+		public static Action<Form> Pick(string item)
+		{
+			return f =>
+			{
+				ListControl list = Find<ListControl>(f, c => c.Visible && (c is ListBox || c is ComboBox));
+				if (list is ListBox)
+				{
+					((ListBox) list).SelectedItem = item;
+				}
+				else
+				{
+					((ComboBox) list).SelectedItem = item;
+				}
+				Press("OK")(f);
+			};
+		}
+
+		/// <summary>
+		/// Chooses a file in the file dialog, as typed into its name box.
+		/// </summary>
+		public static Action<Form> File(string path)
+		{
+			return f =>
+			{
+				Find<ComboBox>(f, c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+				Press("Open")(f);
+			};
+		}
+
+		/// <summary>
+		/// Anything else a user does with the window.
+		/// </summary>
+		public static Action<Form> Do(Action<Form> act)
+		{
+			return act;
+		}
+
+		public void Dispose()
+		{
+			this.timer.Stop();
+			this.timer.Dispose();
+		}
+	}
+}
