@@ -14,27 +14,29 @@ namespace DocuPagePro
 		/// The editing combo box; bind its DataSource and members to fill it.
 		/// </summary>
 		public System.Windows.Forms.ComboBox cbValues;
-		private System.Windows.Forms.CurrencyManager cmEdit;
-		private int iEditRow = -1;
 
 		public DataGridComboBoxColumn(System.Windows.Forms.ComboBoxStyle style)
 		{
 			this.cbValues = new System.Windows.Forms.ComboBox();
 			this.cbValues.DropDownStyle = style;
 			this.cbValues.Visible = false;
-			this.cbValues.SelectionChangeCommitted += new System.EventHandler(this.cbValues_SelectionChangeCommitted);
+			this.cbValues.SelectedIndexChanged += new System.EventHandler(this.cbValues_SelectedIndexChanged);
 		}
 
+		/// <summary>
+		/// The combo box takes the place of the text box over the cell.
+		/// </summary>
 		protected override void Edit(CurrencyManager source, int rowNum, Rectangle bounds, bool readOnly, string instantText, bool cellIsVisible)
 		{
 			base.Edit(source, rowNum, bounds, readOnly, instantText, cellIsVisible);
-			this.cmEdit = source;
-			this.iEditRow = rowNum;
 			if (this.cbValues.Parent != this.TextBox.Parent)
 			{
 				this.TextBox.Parent.Controls.Add(this.cbValues);
+				// Binds the combo box to its DataSource, now that it has a parent.
+				this.cbValues.BindingContext = this.TextBox.Parent.BindingContext;
 			}
 			this.TextBox.Visible = false;
+			this.cbValues.Visible = false;
 			this.cbValues.Bounds = bounds;
 			object val = this.GetColumnValueAtRow(source, rowNum);
 			this.cbValues.SelectedIndex = this.cbValues.FindStringExact(val == null ? "" : val.ToString());
@@ -42,9 +44,22 @@ namespace DocuPagePro
 			this.cbValues.BringToFront();
 		}
 
+		/// <summary>
+		/// The value chosen in the combo box is written to the row when the cell is left.
+		/// </summary>
 		protected override bool Commit(CurrencyManager dataSource, int rowNum)
 		{
-			this.cbValues.Visible = false;
+			if (this.cbValues.Visible)
+			{
+				this.cbValues.Visible = false;
+				object val = this.GetColumnValueAtRow(dataSource, rowNum);
+				if (this.cbValues.SelectedIndex != -1 && !this.cbValues.Text.Equals(val == null ? "" : val.ToString()))
+				{
+					this.SetColumnValueAtRow(dataSource, rowNum, this.cbValues.Text);
+				}
+				// The text box under the combo box holds the same value, so that it writes nothing else.
+				this.TextBox.Text = this.GetColumnValueAtRow(dataSource, rowNum).ToString();
+			}
 			return base.Commit(dataSource, rowNum);
 		}
 
@@ -54,15 +69,20 @@ namespace DocuPagePro
 			base.Abort(rowNum);
 		}
 
-		/// <summary>
-		/// A chosen value is written to the row at once.
-		/// </summary>
-		private void cbValues_SelectionChangeCommitted(object sender, System.EventArgs e)
+		protected override void ConcedeFocus()
 		{
-			if (this.cmEdit != null && this.iEditRow >= 0 && this.iEditRow < this.cmEdit.Count)
+			this.cbValues.Visible = false;
+			base.ConcedeFocus();
+		}
+
+		/// <summary>
+		/// A value chosen by the user starts the edit, so that the grid commits it.
+		/// </summary>
+		private void cbValues_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			if (this.cbValues.Visible)
 			{
-				this.SetColumnValueAtRow(this.cmEdit, this.iEditRow, this.cbValues.Text);
-				this.TextBox.Text = this.cbValues.Text;
+				this.ColumnStartedEditing(this.cbValues);
 			}
 		}
 	}

@@ -1385,7 +1385,7 @@ namespace DocuPagePro
 			{
 				return;
 			}
-			treeView.Nodes.Remove(treeView.SelectedNode);
+			treeView.SelectedNode.Remove();
 
             EnableTreeButtons();
 
@@ -2552,7 +2552,7 @@ namespace DocuPagePro
 			}
 			InitializeDataSet();
 			this.lblTemplateName.Text = System.Windows.Forms.Application.StartupPath + "\\" + sTitle.ToString() + ".xml";
-            SetUpDataGrid();
+			// The grid was set up by the constructor; setting it up again on a shown form loses its column styles.
 			LoadInitialDataSet();
 			LoadDefaultDataSet();
 			ResizeGridColumns(this.gridFields);
