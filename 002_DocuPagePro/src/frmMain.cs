@@ -1976,6 +1976,8 @@ namespace DocuPagePro
 			txtPages.Text = "";
 			listFiles.Items.Clear();
 			pnlProps.Controls.Clear();
+			// No file is current any more, so the next choice saves no empty panel over a file's values.
+			curFileIndex = -1;
 
 			if (axPdf1 != null)
 			{

@@ -85,7 +85,7 @@ namespace DocuPagePro.Tests
 				string path = Path.Combine(dir, f);
 				if (f == "multi.tif")
 				{
-					File.Copy(Path.Combine(Application.StartupPath, "data", "multipage.tif"), path);
+					File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "multipage.tif"), path);
 				}
 				else if (f == "bad.tif")
 				{
@@ -130,6 +130,47 @@ namespace DocuPagePro.Tests
 				Application.DoEvents();
 				return d;
 			}
+		}
+
+		/// <summary>
+		/// A value of the program's database.
+		/// </summary>
+		public static object Scalar(frmMain main, string sql, params object[] args)
+		{
+			using (System.Data.Odbc.OdbcCommand c = new System.Data.Odbc.OdbcCommand(sql, Ui.Get<System.Data.Odbc.OdbcConnection>(main, "con")))
+			{
+				foreach (object a in args)
+				{
+					c.Parameters.AddWithValue("p", a);
+				}
+				return c.ExecuteScalar();
+			}
+		}
+
+		/// <summary>
+		/// Chooses a file of the list, as a click on it does.
+		/// </summary>
+		public static void Choose(frmMain main, string file)
+		{
+			CheckedListBox list = Ui.Get<CheckedListBox>(main, "listFiles");
+			list.SelectedIndex = list.Items.IndexOf(file);
+			Application.DoEvents();
+		}
+
+		/// <summary>
+		/// The entry field of a property, the editor beside its label.
+		/// </summary>
+		public static Control Field(frmMain main, string label)
+		{
+			Panel p = Ui.Get<Panel>(main, "pnlProps");
+			for (int i = 0; i < p.Controls.Count; i += 2)
+			{
+				if (p.Controls[i].Text == label)
+				{
+					return p.Controls[i + 1];
+				}
+			}
+			throw new ArgumentException(label);
 		}
 
 		public static void Stop(frmMain main)

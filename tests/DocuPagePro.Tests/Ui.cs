@@ -28,7 +28,7 @@ namespace DocuPagePro.Tests
 			Exception err = null;
 			ManualResetEventSlim done = new ManualResetEventSlim();
 			work.Add(() => { try { act(); } catch (Exception e) { err = e; } finally { done.Set(); } });
-			if (!done.Wait(TimeSpan.FromMinutes(3)))
+			if (!done.Wait(TimeSpan.FromSeconds(60)))
 			{
 				throw new TimeoutException("the UI thread did not come back");
 			}
@@ -77,14 +77,27 @@ namespace DocuPagePro.Tests
 		public readonly List<string> Seen = new List<string>();
 		private readonly Queue<Action<Form>> answers;
 		private readonly List<Form> handled = new List<Form>();
-		private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+		private readonly Control pump = new Control();
+		private readonly System.Threading.Timer timer;
 
+		/// <summary>
+		/// Looks for a new window every 50 ms, by a message posted to the UI thread from another
+		/// thread: a message wakes the modal loop that waits for it.
+		/// </summary>
 		public Dialogs(params Action<Form>[] answers)
 		{
 			this.answers = new Queue<Action<Form>>(answers);
-			this.timer.Interval = 50;
-			this.timer.Tick += this.Tick;
-			this.timer.Start();
+			this.pump.CreateControl();
+			this.timer = new System.Threading.Timer(_ =>
+			{
+				try
+				{
+					this.pump.BeginInvoke(new MethodInvoker(this.Tick));
+				}
+				catch (Exception)
+				{
+				}
+			}, null, 50, 50);
 		}
 
 		public int Left
@@ -97,7 +110,7 @@ namespace DocuPagePro.Tests
 			get { return String.Join("\n", this.Seen); }
 		}
 
-		private void Tick(object sender, EventArgs e)
+		private void Tick()
 		{
 			this.handled.RemoveAll(f => !f.Visible);
 			Form top = null;
@@ -115,8 +128,7 @@ namespace DocuPagePro.Tests
 			this.handled.Add(top);
 			this.Seen.Add(Describe(top));
 			Action<Form> answer = this.answers.Count > 0 ? this.answers.Dequeue() : (f => f.DialogResult = DialogResult.Cancel);
-			// Answered from the message queue, so that a window the answer opens is answered too.
-			top.BeginInvoke(new MethodInvoker(() => answer(top)));
+			answer(top);
 		}
 
 		private static string Describe(Form f)
@@ -219,8 +231,8 @@ namespace DocuPagePro.Tests
 
 		public void Dispose()
 		{
-			this.timer.Stop();
 			this.timer.Dispose();
+			this.pump.Dispose();
 		}
 	}
 }
