@@ -1,6 +1,7 @@
 namespace DocuPagePro.Tests
 {
 	using System;
+	using System.Data;
 	using System.Drawing;
 	using System.IO;
 	using System.Linq;
@@ -215,6 +216,138 @@ namespace DocuPagePro.Tests
 				Assert.Equal("", Batch.Field(main, "Title").Text);
 				Assert.Equal(0L, Convert.ToInt64(Batch.Scalar(main, "select count(*) from [File Property Data] where Property_Value <> ''")));
 				Batch.Stop(main);
+			});
+		}
+
+		private static void Enter(frmMain main, string file, string label, string value)
+		{
+			Batch.Choose(main, file);
+			Batch.Field(main, label).Text = value;
+			Ui.Call(main, "DataEntry_Handler", Batch.Field(main, label), EventArgs.Empty);
+		}
+
+		[Fact]
+		public void ProofPassesWhenRequiredValuesAreThereAndNeedsACheckedFile()
+		{
+			TemplateFile t = new TemplateFile().Write();
+			string dir = Batch.Folder("a.tif", "b.tif");
+			Ui.Run(() =>
+			{
+				frmMain main = Batch.Start();
+				Batch.Open(main, t, Path.Combine(dir, "a.tif"));
+				Enter(main, "a.tif", "Title", "One");
+				Enter(main, "b.tif", "Title", "Two");
+				using (Dialogs d = new Dialogs(Dialogs.Press("OK")))
+				{
+					Ui.Click(main, "cmdProof_Click");
+					Assert.Equal("MessageBox: No proofing errors found!", d.All);
+				}
+				CheckedListBox list = Ui.Get<CheckedListBox>(main, "listFiles");
+				list.SetItemChecked(0, false);
+				list.SetItemChecked(1, false);
+				using (Dialogs d = new Dialogs(Dialogs.Press("OK")))
+				{
+					Ui.Click(main, "cmdProof_Click");
+					Assert.Equal("MessageBox: No files checked for loading", d.All);
+				}
+				Batch.Stop(main);
+			});
+		}
+
+		[Fact]
+		public void ProofReportListsDuplicateNamesAndEmptyRequiredFields()
+		{
+			TemplateFile t = new TemplateFile();
+			t.Properties[0] = new[] {"filename", "Load File Name", "String", "True", "True", "False", "True", "{title}"};
+			t.Write();
+			string dir = Batch.Folder("a.tif", "b.tif", "c.tif");
+			Ui.Run(() =>
+			{
+				frmMain main = Batch.Start();
+				Batch.Open(main, t, Path.Combine(dir, "a.tif"));
+				Enter(main, "a.tif", "Title", "Same");
+				Enter(main, "b.tif", "Title", "Same");
+				Enter(main, "c.tif", "Summary", "no title");
+				string report = null;
+				using (new Dialogs(Dialogs.Do(f => { report = f.Controls[1].Text; f.Close(); })))
+				{
+					Ui.Click(main, "cmdProof_Click");
+				}
+				string dups = report.Substring(0, report.IndexOf("Proof Errors"));
+				string errors = report.Substring(report.IndexOf("Proof Errors"));
+				Assert.Contains("Duplicate FileNames Found", dups);
+				Assert.Contains("<td>a.tif", dups);
+				Assert.Contains("<td>b.tif", dups);
+				Assert.Contains("<td>Same.tif", dups);
+				Assert.DoesNotContain("c.tif", dups);
+				Assert.Contains("<td>c.tif\r\n<td>Title", errors);
+				Assert.DoesNotContain("a.tif", errors);
+				Batch.Stop(main);
+			});
+		}
+
+		[Fact]
+		public void ExpressionsExpandTokensAndPropertyValues()
+		{
+			TemplateFile t = new TemplateFile();
+			t.Properties[0] = new[] {"filename", "Load File Name", "String", "True", "True", "False", "True", "{title}_{DATE}"};
+			t.Properties.Add(new[] {"description", "Description", "String", "False", "True", "False", "True", "{summary}|{YEAR}|{MONTH}|{DAY}|{USERNAME}|{nothing}|{title}"});
+			t.Write();
+			string dir = Batch.Folder("a.tif");
+			Ui.Run(() =>
+			{
+				frmMain main = Batch.Start();
+				Batch.Open(main, t, Path.Combine(dir, "a.tif"));
+				Enter(main, "a.tif", "Title", "Alpha");
+				Enter(main, "a.tif", "Summary", "say \"hi\"");
+				Ui.Call(main, "ExpandDataSet");
+				DateTime now = DateTime.Now;
+				Assert.Equal("Alpha_" + now.Date.ToShortDateString().Replace("/", "") + ".tif",
+					Batch.Scalar(main, "select ExpressionExpanded from [Mapped Properties to Load] where Docushare_Property='filename'"));
+				Assert.Equal("say \"\"hi\"\"|" + now.Year + "|" + now.Month + "|" + now.Day + "|" + Environment.UserName + "||Alpha",
+					Batch.Scalar(main, "select ExpressionExpanded from [Mapped Properties to Load] where Docushare_Property='description'"));
+				Assert.Equal(DBNull.Value, Batch.Scalar(main, "select ExpressionExpanded from [Mapped Properties to Load] where Docushare_Property='title'"));
+				Batch.Stop(main);
+			});
+		}
+
+		[Fact]
+		public void ResizingTheWindowResizesTheViewer()
+		{
+			Ui.Run(() =>
+			{
+				frmMain main = Batch.Start();
+				Ui.Call(main, "Form1_Activated", main, EventArgs.Empty);
+				AxSCRIBBLELib.AxImageViewer viewer = Ui.Get<AxSCRIBBLELib.AxImageViewer>(main, "axImageViewer1");
+				int width = viewer.Width;
+				main.Width = main.Width - 100;
+				Application.DoEvents();
+				Assert.Equal(Ui.Get<GroupBox>(main, "grpImg").Width - 25, viewer.Width);
+				Assert.NotEqual(width, viewer.Width);
+				Batch.Stop(main);
+			});
+		}
+
+		[Fact]
+		public void ExitSavesTheValuesAndEnds()
+		{
+			TemplateFile t = new TemplateFile().Write();
+			string dir = Batch.Folder("a.tif");
+			Ui.RunAlone(() =>
+			{
+				frmMain main = Batch.Start();
+				Batch.Open(main, t, Path.Combine(dir, "a.tif"));
+				Batch.Choose(main, "a.tif");
+				Batch.Field(main, "Title").Text = "Saved on exit";
+				Ui.Click(main, "menuItem16_Click");
+				Assert.Equal(ConnectionState.Closed, Ui.Get<System.Data.Odbc.OdbcConnection>(main, "con").State);
+				Assert.True(main.IsDisposed || !main.Visible);
+				using (System.Data.Odbc.OdbcConnection con = new System.Data.Odbc.OdbcConnection(Ui.Get<System.Data.Odbc.OdbcConnection>(main, "con").ConnectionString))
+				using (System.Data.Odbc.OdbcCommand c = new System.Data.Odbc.OdbcCommand("select Property_Value from [File Property Data] where Property_Label='Title'", con))
+				{
+					con.Open();
+					Assert.Equal("Saved on exit", c.ExecuteScalar());
+				}
 			});
 		}
 	}

@@ -39,6 +39,25 @@ namespace DocuPagePro.Tests
 		}
 
 		/// <summary>
+		/// Runs test code on a UI thread of its own, for a job that ends the program's message loop.
+		/// </summary>
+		public static void RunAlone(Action act)
+		{
+			Exception err = null;
+			Thread t = new Thread(() => { try { act(); } catch (Exception e) { err = e; } });
+			t.SetApartmentState(ApartmentState.STA);
+			t.Start();
+			if (!t.Join(TimeSpan.FromSeconds(60)))
+			{
+				throw new TimeoutException("the UI thread did not come back");
+			}
+			if (err != null)
+			{
+				ExceptionDispatchInfo.Capture(err).Throw();
+			}
+		}
+
+		/// <summary>
 		/// Calls a private member, as a menu or button of the form does.
 		/// </summary>
 		public static object Call(object target, string method, params object[] args)
