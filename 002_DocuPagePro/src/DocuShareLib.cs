@@ -48,7 +48,6 @@ namespace DocuShareLib
 			Process dsProc = new Process();
 			dsProc.StartInfo.FileName = loaderPath;
 			dsProc.StartInfo.Arguments = "\"" + script + "\"";
-			dsProc.StartInfo.UseShellExecute = false;
 			dsProc.StartInfo.WindowStyle = ProcessWindowStyle.Minimized;
 			dsProc.Start();
 

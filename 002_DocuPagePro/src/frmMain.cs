@@ -3148,7 +3148,7 @@ namespace DocuPagePro
 					else
 					{
 						destName = @"temp\" + tmpName + strFileListExtension;
-						File.Copy(lblDirectory.Text.ToString() + "\\" + fName.ToString(), destName, true);
+						File.Copy(lblDirectory.Text.ToString() + "\\" + fName.ToString(), lblDirectory.Text.ToString() + "\\" + destName, true);
 					}
 				}
 				else

@@ -89,7 +89,7 @@ namespace DocuPagePro.Tests
 
 	/// <summary>
 	/// Answers the modal windows that the program opens, in order, as a user would, and records
-	/// what each one showed. A window with no answer left is cancelled.
+	/// what each one showed. A window with no answer left, or that the answer does not fit, is closed.
 	/// </summary>
 	public class Dialogs : IDisposable
 	{
@@ -146,8 +146,20 @@ namespace DocuPagePro.Tests
 			}
 			this.handled.Add(top);
 			this.Seen.Add(Describe(top));
-			Action<Form> answer = this.answers.Count > 0 ? this.answers.Dequeue() : (f => f.DialogResult = DialogResult.Cancel);
-			answer(top);
+			try
+			{
+				if (this.answers.Count == 0)
+				{
+					throw new InvalidOperationException("no answer left");
+				}
+				this.answers.Dequeue()(top);
+			}
+			catch (Exception e)
+			{
+				// Closed, so that the test goes on to fail on what it expected.
+				this.Seen.Add("not answered: " + e.Message);
+				top.Close();
+			}
 		}
 
 		private static string Describe(Form f)
