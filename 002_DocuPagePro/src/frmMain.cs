@@ -774,7 +774,9 @@ namespace DocuPagePro
 
 			// Execute
 			Process proc = new Process();
-			proc.StartInfo.FileName = file;
+			// Mono does not hand a document to the desktop by itself: the desktop's opener is started with it.
+			proc.StartInfo.FileName = "xdg-open";
+			proc.StartInfo.Arguments = "\"" + file.Replace('\\', Path.DirectorySeparatorChar) + "\"";
 			proc.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
 
 			try
