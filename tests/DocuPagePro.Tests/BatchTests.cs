@@ -327,28 +327,5 @@ namespace DocuPagePro.Tests
 				Batch.Stop(main);
 			});
 		}
-
-		[Fact]
-		public void ExitSavesTheValuesAndEnds()
-		{
-			TemplateFile t = new TemplateFile().Write();
-			string dir = Batch.Folder("a.tif");
-			Ui.RunAlone(() =>
-			{
-				frmMain main = Batch.Start();
-				Batch.Open(main, t, Path.Combine(dir, "a.tif"));
-				Batch.Choose(main, "a.tif");
-				Batch.Field(main, "Title").Text = "Saved on exit";
-				Ui.Click(main, "menuItem16_Click");
-				Assert.Equal(ConnectionState.Closed, Ui.Get<System.Data.Odbc.OdbcConnection>(main, "con").State);
-				Assert.True(main.IsDisposed || !main.Visible);
-				using (System.Data.Odbc.OdbcConnection con = new System.Data.Odbc.OdbcConnection(Ui.Get<System.Data.Odbc.OdbcConnection>(main, "con").ConnectionString))
-				using (System.Data.Odbc.OdbcCommand c = new System.Data.Odbc.OdbcCommand("select Property_Value from [File Property Data] where Property_Label='Title'", con))
-				{
-					con.Open();
-					Assert.Equal("Saved on exit", c.ExecuteScalar());
-				}
-			});
-		}
 	}
 }

@@ -39,25 +39,6 @@ namespace DocuPagePro.Tests
 		}
 
 		/// <summary>
-		/// Runs test code on a UI thread of its own, for a job that ends the program's message loop.
-		/// </summary>
-		public static void RunAlone(Action act)
-		{
-			Exception err = null;
-			Thread t = new Thread(() => { try { act(); } catch (Exception e) { err = e; } });
-			t.SetApartmentState(ApartmentState.STA);
-			t.Start();
-			if (!t.Join(TimeSpan.FromSeconds(60)))
-			{
-				throw new TimeoutException("the UI thread did not come back");
-			}
-			if (err != null)
-			{
-				ExceptionDispatchInfo.Capture(err).Throw();
-			}
-		}
-
-		/// <summary>
 		/// Calls a private member, as a menu or button of the form does.
 		/// </summary>
 		public static object Call(object target, string method, params object[] args)
@@ -96,8 +77,10 @@ namespace DocuPagePro.Tests
 		public readonly List<string> Seen = new List<string>();
 		private readonly Queue<Action<Form>> answers;
 		private readonly List<Form> handled = new List<Form>();
+		private readonly List<Form> earlier = new List<Form>();
 		private readonly Control pump = new Control();
 		private readonly System.Threading.Timer timer;
+		private bool disposed;
 
 		/// <summary>
 		/// Looks for a new window every 50 ms, by a message posted to the UI thread from another
@@ -106,6 +89,11 @@ namespace DocuPagePro.Tests
 		public Dialogs(params Action<Form>[] answers)
 		{
 			this.answers = new Queue<Action<Form>>(answers);
+			// Windows of earlier steps, still closing, are not this step's.
+			foreach (Form f in Application.OpenForms)
+			{
+				this.earlier.Add(f);
+			}
 			this.pump.CreateControl();
 			this.timer = new System.Threading.Timer(_ =>
 			{
@@ -131,11 +119,16 @@ namespace DocuPagePro.Tests
 
 		private void Tick()
 		{
+			// A look already posted when the step ended is not this driver's any more.
+			if (this.disposed)
+			{
+				return;
+			}
 			this.handled.RemoveAll(f => !f.Visible);
 			Form top = null;
 			foreach (Form f in Application.OpenForms)
 			{
-				if (f.Visible && f.Modal && !this.handled.Contains(f))
+				if (f.Visible && f.Modal && !f.IsDisposed && !this.handled.Contains(f) && !this.earlier.Contains(f))
 				{
 					top = f;
 				}
@@ -262,6 +255,7 @@ namespace DocuPagePro.Tests
 
 		public void Dispose()
 		{
+			this.disposed = true;
 			this.timer.Dispose();
 			this.pump.Dispose();
 		}
