@@ -5,7 +5,7 @@
 set -e
 cd "$(dirname "$0")"
 need=""
-for p in mono-complete xvfb unixodbc odbc-mariadb mariadb-server xdg-utils mupdf; do
+for p in mono-complete xvfb unixodbc odbc-mariadb mariadb-server xdg-utils mupdf xdotool; do
 	dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
 done
 if [ -n "$need" ]; then

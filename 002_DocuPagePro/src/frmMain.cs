@@ -875,6 +875,14 @@ namespace DocuPagePro
 		/// </summary>
 		private void listFiles_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			// Mono's list checks or unchecks a clicked row when it was the row clicked last, even
+			// across a refill or a choice by code; .NET only when it was the row already selected.
+			System.Reflection.FieldInfo lastClicked = typeof(CheckedListBox).GetField("last_clicked_index", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			if (lastClicked != null)
+			{
+				lastClicked.SetValue(listFiles, Control.MouseButtons == MouseButtons.None ? listFiles.SelectedIndex : -1);
+			}
+
 			if (bInitializing)
 			{
 				return;
@@ -1873,6 +1881,8 @@ namespace DocuPagePro
 			DirectoryInfo fdir = new DirectoryInfo(fPath);
 
 			listFiles.Items.Clear();
+			// Mono draws each added row before its check is set; the list is drawn once, when filled.
+			listFiles.BeginUpdate();
 
 			foreach (FileInfo ifile in fdir.GetFiles(fExt))
 			{
@@ -1895,6 +1905,7 @@ namespace DocuPagePro
 					listFiles.SetItemChecked(ndx, Convert.ToBoolean(GetBatchFileCheckStatusFromDB(ndx)));
 				}
 			}
+			listFiles.EndUpdate();
 
 			if (!reuse)
 			{

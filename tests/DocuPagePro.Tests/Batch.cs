@@ -158,6 +158,21 @@ namespace DocuPagePro.Tests
 		}
 
 		/// <summary>
+		/// Clicks a file's name with the mouse, through the X server, as a user does.
+		/// </summary>
+		public static void Click(CheckedListBox list, int row)
+		{
+			Rectangle r = list.GetItemRectangle(row);
+			Point p = list.PointToScreen(new Point(r.Left + 30, r.Top + r.Height / 2));
+			System.Diagnostics.Process.Start("xdotool", "mousemove " + p.X + " " + p.Y + " click 1").WaitForExit();
+			for (int i = 0; i < 25; i++)
+			{
+				System.Threading.Thread.Sleep(20);
+				Application.DoEvents();
+			}
+		}
+
+		/// <summary>
 		/// The entry field of a property, the editor beside its label.
 		/// </summary>
 		public static Control Field(frmMain main, string label)

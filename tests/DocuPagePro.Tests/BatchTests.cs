@@ -186,6 +186,36 @@ namespace DocuPagePro.Tests
 		}
 
 		[Fact]
+		public void AClickOnAFileChoosesItAndASecondClickUnchecksIt()
+		{
+			TemplateFile t = new TemplateFile().Write();
+			string one = Batch.Folder("a.tif", "b.tif");
+			string two = Batch.Folder("p.tif", "q.tif");
+			Ui.Run(() =>
+			{
+				frmMain main = Batch.Start();
+				CheckedListBox list = Ui.Get<CheckedListBox>(main, "listFiles");
+				Batch.Open(main, t, Path.Combine(one, "a.tif"));
+				Batch.Click(list, 1);
+				Assert.Equal(1, list.SelectedIndex);
+				// The row clicked in the batch before is a new choice here.
+				Batch.Open(main, t, Path.Combine(two, "p.tif"));
+				Batch.Click(list, 1);
+				Assert.Equal(1, list.SelectedIndex);
+				Assert.Equal(2, list.CheckedItems.Count);
+				Batch.Click(list, 1);
+				Assert.Equal(new object[] {"p.tif"}, list.CheckedItems.Cast<object>().ToArray());
+				Assert.Equal("0", Batch.Scalar(main, "select isChecked+0 from [Batch Data] where FileName='q.tif'").ToString());
+				// So is a row clicked before a choice by a button.
+				Ui.Click(main, "cmdFileFirst_Click");
+				Batch.Click(list, 1);
+				Assert.Equal(1, list.SelectedIndex);
+				Assert.Single(list.CheckedItems);
+				Batch.Stop(main);
+			});
+		}
+
+		[Fact]
 		public void ClearEmptiesThisFileAndRemoveEmptiesTheBatch()
 		{
 			TemplateFile t = new TemplateFile().Write();
