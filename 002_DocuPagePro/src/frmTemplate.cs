@@ -1086,6 +1086,16 @@ namespace DocuPagePro
 
 			tableStyle.MappingName = this.TableName;
 
+			// Mono's check box columns start as if row 0 were being edited, and draw it unticked.
+			FieldInfo editingRow = typeof(DataGridBoolColumn).GetField("editing_row", BindingFlags.NonPublic | BindingFlags.Instance);
+			foreach (DataGridColumnStyle style in tableStyle.GridColumnStyles)
+			{
+				if (editingRow != null && style is DataGridBoolColumn)
+				{
+					editingRow.SetValue(style, -1);
+				}
+			}
+
 			//Initialize the dataset
 			this.dataResult.Tables.Clear();
 			this.dataResult.Tables.Add(this.TableName);
@@ -1149,6 +1159,9 @@ namespace DocuPagePro
 			sKeywords[0] = "keywords"; sKeywords[1] = "Keywords"; sKeywords[2] = "String"; sKeywords[3] = "false"; sKeywords[4] = "false"; sKeywords[5] = "true"; sKeywords[6] = "false"; sKeywords[7] = "";
 			sAuthor[0] = "author"; sAuthor[1] = "Author"; sAuthor[2] = "String"; sAuthor[3] = "false"; sAuthor[4] = "false"; sAuthor[5] = "true"; sAuthor[6] = "false"; sAuthor[7] = "";
 
+			// Make allowable to add rows after default values; set before they are added, as Mono's
+			// grid only makes its new row when rows change.
+			this.myDV.AllowNew = true;
 			dataResult.Tables[TableName].Rows.Add(sFilName);
 			dataResult.Tables[TableName].Rows.Add(sTitle);
 			dataResult.Tables[TableName].Rows.Add(sSummary);
@@ -1159,8 +1172,6 @@ namespace DocuPagePro
 			// Bind the grids
 			this.gridFields.DataSource = this.dataResult.Tables[TableName];
 			this.myDV = ((System.Data.DataTable)this.gridFields.DataSource).DefaultView;
-			// Make allowable to add rows after default values
-			this.myDV.AllowNew = true;
 			this.ResizeGridColumns(this.gridFields);
 		}
 
@@ -1200,7 +1211,19 @@ namespace DocuPagePro
 				MethodInfo m = dg_type.GetMethod("ColAutoResize",BindingFlags.NonPublic | BindingFlags.Instance);
 				for (int col = dg.FirstVisibleColumn; col < dg.VisibleColumnCount; col++)
 				{
-					m.Invoke(dg,new object[] {col});
+					if (m != null)
+					{
+						m.Invoke(dg,new object[] {col});
+						continue;
+					}
+					// Mono's grid has no ColAutoResize: the column takes its widest header or value.
+					DataGridColumnStyle style = dg.TableStyles[0].GridColumnStyles[col];
+					int width = TextRenderer.MeasureText(style.HeaderText, dg.HeaderFont).Width;
+					for (int row = 0; row < dg.BindingContext[dg.DataSource, dg.DataMember].Count; row++)
+					{
+						width = Math.Max(width, TextRenderer.MeasureText(dg[row, col].ToString(), dg.Font).Width);
+					}
+					style.Width = width + 8;
 				}
 			}
 			catch (Exception ex)
@@ -1778,7 +1801,7 @@ namespace DocuPagePro
 			// Loader file exists
 			if (!(System.IO.File.Exists(this.txtLoaderPath.Text.Trim().ToString())))
 			{
-				this.statusBar1.Panels[0].Text = "Default Image Path does not exist. Please change to valid path";
+				this.statusBar1.Panels[0].Text = "DsAxess path does not exist. Please change to valid path";
 				return false;
 			}
 			// login no empty
@@ -2013,6 +2036,8 @@ namespace DocuPagePro
 			try
 			{
 				InitializeDataSet();
+				// Allowed before the rows are added: Mono's grid only makes its new row when rows change.
+				this.myDV.AllowNew = true;
 				this.lblTemplateName.Text = tplFile;
 				XmlDocument doc = new XmlDocument();
 				doc.XmlResolver = null;
@@ -2020,7 +2045,6 @@ namespace DocuPagePro
 				treeWalkXML(doc.DocumentElement, null);
 				this.treeView.ExpandAll();
 				ResizeGridColumns(this.gridFields);
-				this.myDV.AllowNew = true;
                 EnableTreeButtons();
                 bDirty = false;
 			}
@@ -3058,7 +3082,8 @@ namespace DocuPagePro
 			TreeNode n = (TreeNode) this.treeView.SelectedNode.Clone();
 			int i = this.treeView.SelectedNode.Index;
 			this.treeView.SelectedNode.Remove();
-			p.Nodes.Insert(i+1, n);
+			// Past the last node it stays last, as .NET does; Mono throws instead.
+			p.Nodes.Insert(Math.Min(i+1, p.Nodes.Count), n);
 			treeView.ExpandAll();
 			this.treeView.SelectedNode = n;
 			this.bDirty = true;

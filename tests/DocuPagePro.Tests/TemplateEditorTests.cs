@@ -40,6 +40,11 @@ namespace DocuPagePro.Tests
 				Assert.Equal("title", dt.Rows[1][0]);
 				Assert.Equal(new[] {"filename", "title", "summary", "description", "keywords", "author"}, f.pDocushareProperties);
 				Assert.EndsWith("newone.xml", Ui.Get<Label>(f, "lblTemplateName").Text);
+				// Down from the last row: the new row
+				DataGrid grid = Ui.Get<DataGrid>(f, "gridFields");
+				grid.Focus();
+				grid.CurrentCell = new DataGridCell(6, 0);
+				Assert.Equal(6, grid.CurrentRowIndex);
 				f.Dispose();
 			});
 		}
@@ -101,6 +106,33 @@ namespace DocuPagePro.Tests
 					Assert.Contains("frmExpressionBuilder", d.All);
 				}
 				Assert.Equal("{summary}_{YEAR}", dt.Rows[1][7]);
+				// Down from the last row: a new, empty row that takes a property
+				grid.CurrentCell = new DataGridCell(3, 0);
+				Assert.Equal("", grid[3, 0].ToString());
+				((DataGridTextBoxColumn) grid.TableStyles[0].GridColumnStyles[0]).TextBox.Text = "added";
+				grid.CurrentCell = new DataGridCell(0, 0);
+				Assert.Equal(4, dt.Rows.Count);
+				Assert.Equal("added", dt.Rows[3][0]);
+				f.Dispose();
+			});
+		}
+
+		[Fact]
+		public void ResizeColsFitsEachColumnToItsWidestHeaderOrValue()
+		{
+			TemplateFile t = new TemplateFile().Write();
+			Ui.Run(() =>
+			{
+				frmTemplate f = Editor(t.Path);
+				DataGrid grid = Ui.Get<DataGrid>(f, "gridFields");
+				f.getDataTable().Rows[1][1] = "A label much longer than the column was at first";
+				Ui.Click(f, "cmdResizeCols_Click");
+				GridColumnStylesCollection cols = grid.TableStyles[0].GridColumnStyles;
+				int label = TextRenderer.MeasureText("A label much longer than the column was at first", grid.Font).Width;
+				Assert.InRange(cols[1].Width, label, label + 20);
+				int header = TextRenderer.MeasureText("Docushare Property", grid.HeaderFont).Width;
+				Assert.InRange(cols[0].Width, header, header + 20);
+				Assert.Equal(8, grid.VisibleColumnCount);
 				f.Dispose();
 			});
 		}
@@ -159,6 +191,9 @@ namespace DocuPagePro.Tests
 					tree.SelectedNode = root.Nodes[2];
 					Ui.Click(f, "cmdTreeDeleteNode_Click");
 					Assert.Equal(new[] {"Level2", "title <SubCol>", "<FileName>"}, Texts(root));
+					tree.SelectedNode = root.Nodes[2];
+					Ui.Click(f, "cmdDownNode_Click");
+					Assert.Equal(new[] {"Level2", "title <SubCol>", "<FileName>"}, Texts(root));
 					Ui.Get<CheckBox>(f, "chkCreateHierarchy").Checked = false;
 					tree.SelectedNode = root;
 					Ui.Click(f, "cmdTreeDefault_Click");
@@ -196,6 +231,9 @@ namespace DocuPagePro.Tests
 					Assert.Contains("Validation Errors encountered", d.All);
 				}
 				Assert.Equal("Enter DsAxess path. Required", Status(f));
+				Ui.Get<TextBox>(f, "txtLoaderPath").Text = "/no/such/DsAxess.exe";
+				Assert.False((bool) Ui.Call(f, "ValidateTemplate"));
+				Assert.Equal("DsAxess path does not exist. Please change to valid path", Status(f));
 				Ui.Get<TextBox>(f, "txtLoaderPath").Text = typeof(frmMain).Assembly.Location;
 				Ui.Get<TextBox>(f, "txtServer").Text = "/srv/other";
 				using (Dialogs d = new Dialogs())
