@@ -1209,6 +1209,7 @@ namespace DocuPagePro
 			{
 				Type dg_type = dg.GetType();
 				MethodInfo m = dg_type.GetMethod("ColAutoResize",BindingFlags.NonPublic | BindingFlags.Instance);
+				int rowCount = dg.BindingContext[dg.DataSource, dg.DataMember].Count;
 				for (int col = dg.FirstVisibleColumn; col < dg.VisibleColumnCount; col++)
 				{
 					if (m != null)
@@ -1219,7 +1220,7 @@ namespace DocuPagePro
 					// Mono's grid has no ColAutoResize: the column takes its widest header or value.
 					DataGridColumnStyle style = dg.TableStyles[0].GridColumnStyles[col];
 					int width = TextRenderer.MeasureText(style.HeaderText, dg.HeaderFont).Width;
-					for (int row = 0; row < dg.BindingContext[dg.DataSource, dg.DataMember].Count; row++)
+					for (int row = 0; row < rowCount; row++)
 					{
 						width = Math.Max(width, TextRenderer.MeasureText(dg[row, col].ToString(), dg.Font).Width);
 					}
