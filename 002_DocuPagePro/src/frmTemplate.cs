@@ -2435,6 +2435,22 @@ namespace DocuPagePro
 			ResizeGridColumns(this.gridFields);
 		}
 
+		/// <summary>
+		/// Mono hands the character of a Tab to the grid's text box that the Tab has just left. That
+		/// box would take itself for edited and write its old text into the next cell of its column
+		/// that is clicked. A hidden text box takes no character, as on .NET.
+		/// </summary>
+		protected override bool ProcessKeyPreview(ref System.Windows.Forms.Message m)
+		{
+			const int WM_CHAR = 0x0102;
+			Control box = Control.FromHandle(m.HWnd);
+			if (m.Msg == WM_CHAR && box is DataGridTextBox && !box.Visible)
+			{
+				return true;
+			}
+			return base.ProcessKeyPreview(ref m);
+		}
+
 		
 		private void txtServer_TextChanged(object sender, System.EventArgs e)
 		{

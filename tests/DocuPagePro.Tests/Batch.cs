@@ -164,12 +164,7 @@ namespace DocuPagePro.Tests
 		{
 			Rectangle r = list.GetItemRectangle(row);
 			Point p = list.PointToScreen(new Point(r.Left + 30, r.Top + r.Height / 2));
-			System.Diagnostics.Process.Start("xdotool", "mousemove " + p.X + " " + p.Y + " click 1").WaitForExit();
-			for (int i = 0; i < 25; i++)
-			{
-				System.Threading.Thread.Sleep(20);
-				Application.DoEvents();
-			}
+			Ui.Xdotool("mousemove " + p.X + " " + p.Y + " click 1");
 		}
 
 		/// <summary>

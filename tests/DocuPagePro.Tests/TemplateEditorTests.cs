@@ -2,6 +2,7 @@ namespace DocuPagePro.Tests
 {
 	using System;
 	using System.Data;
+	using System.Drawing;
 	using System.IO;
 	using System.Windows.Forms;
 	using Xunit;
@@ -115,6 +116,33 @@ namespace DocuPagePro.Tests
 				Assert.Equal("added", dt.Rows[3][0]);
 				f.Dispose();
 			});
+		}
+
+		[Fact]
+		public void AfterATabAClickOnAnotherRowsPropertyShowsAndKeepsItsOwnValue()
+		{
+			TemplateFile t = new TemplateFile().Write();
+			Ui.Run(() =>
+			{
+				frmTemplate f = Editor(t.Path);
+				DataGrid grid = Ui.Get<DataGrid>(f, "gridFields");
+				TextBox box = ((DataGridTextBoxColumn) grid.TableStyles[0].GridColumnStyles[0]).TextBox;
+				ClickCell(grid, 0, 0);
+				Ui.Xdotool("key Tab");
+				Assert.Equal(1, grid.CurrentCell.ColumnNumber);
+				ClickCell(grid, 1, 0);
+				Assert.Equal("title", box.Text);
+				ClickCell(grid, 2, 0);
+				Assert.Equal("title", grid[1, 0]);
+				f.Dispose();
+			});
+		}
+
+		private static void ClickCell(DataGrid grid, int row, int column)
+		{
+			Rectangle r = grid.GetCellBounds(row, column);
+			Point p = grid.PointToScreen(new Point(r.Left + 10, r.Top + r.Height / 2));
+			Ui.Xdotool("mousemove " + p.X + " " + p.Y + " click 1");
 		}
 
 		[Fact]

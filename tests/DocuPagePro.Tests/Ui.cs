@@ -62,6 +62,20 @@ namespace DocuPagePro.Tests
 			Call(target, handler, target, EventArgs.Empty);
 		}
 
+		/// <summary>
+		/// Moves the mouse or presses keys through the X server (xdotool), as a user does, and lets
+		/// the program take them.
+		/// </summary>
+		public static void Xdotool(string arguments)
+		{
+			System.Diagnostics.Process.Start("xdotool", arguments).WaitForExit();
+			for (int i = 0; i < 25; i++)
+			{
+				Thread.Sleep(20);
+				Application.DoEvents();
+			}
+		}
+
 		public static T Get<T>(object target, string field)
 		{
 			return (T) target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
