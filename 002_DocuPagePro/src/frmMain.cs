@@ -1654,7 +1654,7 @@ namespace DocuPagePro
 		}
 
 		/// <summary>
-		/// Loads template settings, asks for the batch folder, stores the mapped fields and builds
+		/// Loads template settings, stores the mapped fields, asks for the batch folder and builds
 		/// the entry panel. Each displayed field other than Load File Name gets one label and one
 		/// editor. Required labels are red, and List fields become combo boxes filled from the "|"
 		/// separated list values. If no folder is chosen, the template name is cleared.
@@ -1678,10 +1678,11 @@ namespace DocuPagePro
 			tmpl.Dispose();
 			this.Refresh();
 
+			// The fields go in first: a new batch's empty values are made from them.
+			LoadMappedFields(tmpl.getDataTable());
+
 			if (LoadFiles(tmpl.pFilenameExtensionIndex))
 			{
-				LoadMappedFields(tmpl.getDataTable());
-
 				int cnt = 0;
 				int top = 10;
 
@@ -1889,7 +1890,8 @@ namespace DocuPagePro
 				fname = ifile.Name;
 				listFiles.Items.Add(fname, true);
 				ndx = listFiles.Items.IndexOf(fname);
-				if (!reuse)
+				// A file new to a reused batch gets its row too.
+				if (!reuse || GetDocIdFromDB(ndx, true) < 0)
 				{
 					strSQL = "insert into [Batch Data] (Batch_Folder, FileName, isChecked) values ('" + fSQL(lblDirectory.Text) + "','" + fSQL(fname) + "', -1);";
 					
@@ -1910,6 +1912,16 @@ namespace DocuPagePro
 			if (!reuse)
 			{
 				ResetFileMetaData();
+			}
+			else
+			{
+				// Files new to the reused batch get empty values, as ResetFileMetaData gives every file.
+				strSQL = "INSERT INTO [File Property Data] ( DocID, Property_Label, Property_Value ) ";
+				strSQL += "SELECT [Batch Data].DocId, [Mapped Fields].Property_Label, '' FROM [Batch Data], [Mapped Fields] ";
+				strSQL += "WHERE [Mapped Fields].Docushare_Property<>'filename' AND [Batch Data].DocId NOT IN (SELECT DocID FROM [File Property Data]);";
+				cmd.CommandType = CommandType.Text;
+				cmd.CommandText = strSQL;
+				cmd.ExecuteNonQuery();
 			}
 		}
 

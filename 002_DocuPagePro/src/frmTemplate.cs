@@ -36,6 +36,7 @@ namespace DocuPagePro
 		private string TableName = "Template";
 		private System.Data.DataSet dataResult = new System.Data.DataSet();
 		private bool bDirty;
+		private bool bKeepRow;
 		private System.Windows.Forms.StatusBar statusBar1;
 		private System.Windows.Forms.NumericUpDown cmbExpiration;
 		private System.Windows.Forms.GroupBox grpDocushare;
@@ -1122,6 +1123,7 @@ namespace DocuPagePro
 			this.gridFields.DataSource = this.dataResult;
 			this.dataResult.Tables[this.TableName].ColumnChanged += new DataColumnChangeEventHandler(frmTemplate_ColumnChanged);
 			this.dataResult.Tables[this.TableName].RowDeleting += new System.Data.DataRowChangeEventHandler(frmTemplate_RowDeleting);
+			this.dataResult.Tables[this.TableName].RowDeleted += new System.Data.DataRowChangeEventHandler(frmTemplate_RowDeleted);
             _currencyManager = (CurrencyManager)(this.BindingContext[gridFields.DataSource, gridFields.DataMember]);
 		}
 
@@ -2274,68 +2276,74 @@ namespace DocuPagePro
 			FileStream fs = new FileStream(fn, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.Read);
 			StreamWriter mw = new StreamWriter(fs);
 
-			mw.WriteLine("<?xml version='1.0'?>");
-			mw.WriteLine("<dsLoader>");
-			mw.WriteLine("  <templatename><![CDATA[" + this.lblTemplateName.Text.ToString() + "]]></templatename>");
-			mw.WriteLine("  <docushare>");
-			mw.WriteLine("    <server><![CDATA[" + this.txtServer.Text.ToString() + "]]></server>");
-			mw.WriteLine("    <proxy><![CDATA[" + this.txtProxy.Text.ToString() + "]]></proxy>");
-            mw.WriteLine("    <domain><![CDATA[" + this.txtDomain.Text.ToString() + "]]></domain>");
-			mw.WriteLine("    <dsaxess><![CDATA[" + this.txtLoaderPath.Text.ToString() + "]]></dsaxess>");
-			mw.WriteLine("    <rootpath><![CDATA[" + this.txtDefaultPath.Text.ToString() + "]]></rootpath>");
-			mw.WriteLine("    <user><![CDATA[" + this.txtLogin.Text.ToString() + "]]></user>");
-			mw.WriteLine("    <password><![CDATA[" + this.txtPassword.Text.ToString() + "]]></password>");
-			mw.WriteLine("    <expiration><![CDATA[" + this.cmbExpiration.Value.ToString() + "]]></expiration>");
-			mw.WriteLine("    <timeout><![CDATA[" + cmbTimeout.Value.ToString() + "]]></timeout>");
-			mw.WriteLine("    <createhierarchy><![CDATA[" + this.chkCreateHierarchy.Checked + "]]></createhierarchy>");
-			mw.WriteLine("    <useversions><![CDATA[" + this.chkVersions.Checked + "]]></useversions>");
-			mw.WriteLine("    <maxversions><![CDATA[" + this.cmbMaxVersions.Value + "]]></maxversions>");
-			mw.WriteLine("    <defaultext><![CDATA[" + this.cmbFileExt.Text + "]]></defaultext>");
-            mw.WriteLine("    <loadtype><![CDATA[" + this.chkLoadType.Checked + "]]></loadtype>");
-            mw.WriteLine("    <renamefiles><![CDATA[" + this.chkRenameFiles.Checked + "]]></renamefiles>");
-			mw.WriteLine("    <showreport><![CDATA[" + this.chkShowReport.Checked + "]]></showreport>");
-            mw.WriteLine("    <loaddelay><![CDATA[" + this.cmbLoadDelay.Value.ToString() + "]]></loaddelay>");
-			mw.WriteLine("  </docushare>");
-
-
-			string sTemp = "";
-			mw.WriteLine("  <properties>");
-			for (int i=0;i<((System.Data.DataTable)this.gridFields.DataSource).Rows.Count;i++)
+			// Closed whatever happens, so that a failed save leaves no file open.
+			try
 			{
-				try
+				mw.WriteLine("<?xml version='1.0'?>");
+				mw.WriteLine("<dsLoader>");
+				mw.WriteLine("  <templatename><![CDATA[" + this.lblTemplateName.Text.ToString() + "]]></templatename>");
+				mw.WriteLine("  <docushare>");
+				mw.WriteLine("    <server><![CDATA[" + this.txtServer.Text.ToString() + "]]></server>");
+				mw.WriteLine("    <proxy><![CDATA[" + this.txtProxy.Text.ToString() + "]]></proxy>");
+	            mw.WriteLine("    <domain><![CDATA[" + this.txtDomain.Text.ToString() + "]]></domain>");
+				mw.WriteLine("    <dsaxess><![CDATA[" + this.txtLoaderPath.Text.ToString() + "]]></dsaxess>");
+				mw.WriteLine("    <rootpath><![CDATA[" + this.txtDefaultPath.Text.ToString() + "]]></rootpath>");
+				mw.WriteLine("    <user><![CDATA[" + this.txtLogin.Text.ToString() + "]]></user>");
+				mw.WriteLine("    <password><![CDATA[" + this.txtPassword.Text.ToString() + "]]></password>");
+				mw.WriteLine("    <expiration><![CDATA[" + this.cmbExpiration.Value.ToString() + "]]></expiration>");
+				mw.WriteLine("    <timeout><![CDATA[" + cmbTimeout.Value.ToString() + "]]></timeout>");
+				mw.WriteLine("    <createhierarchy><![CDATA[" + this.chkCreateHierarchy.Checked + "]]></createhierarchy>");
+				mw.WriteLine("    <useversions><![CDATA[" + this.chkVersions.Checked + "]]></useversions>");
+				mw.WriteLine("    <maxversions><![CDATA[" + this.cmbMaxVersions.Value + "]]></maxversions>");
+				mw.WriteLine("    <defaultext><![CDATA[" + this.cmbFileExt.Text + "]]></defaultext>");
+	            mw.WriteLine("    <loadtype><![CDATA[" + this.chkLoadType.Checked + "]]></loadtype>");
+	            mw.WriteLine("    <renamefiles><![CDATA[" + this.chkRenameFiles.Checked + "]]></renamefiles>");
+				mw.WriteLine("    <showreport><![CDATA[" + this.chkShowReport.Checked + "]]></showreport>");
+	            mw.WriteLine("    <loaddelay><![CDATA[" + this.cmbLoadDelay.Value.ToString() + "]]></loaddelay>");
+				mw.WriteLine("  </docushare>");
+
+
+				string sTemp = "";
+				mw.WriteLine("  <properties>");
+				for (int i=0;i<((System.Data.DataTable)this.gridFields.DataSource).Rows.Count;i++)
 				{
-					sTemp = "    <property>\n";
-					sTemp = sTemp + "      <name><![CDATA[" + this.gridFields[i,0].ToString() + "]]></name>\n";
-					sTemp = sTemp + "      <label><![CDATA[" + this.gridFields[i,1].ToString() + "]]></label>\n";
-					sTemp = sTemp + "      <datatype><![CDATA[" + this.gridFields[i,2].ToString() + "]]></datatype>\n";
-					sTemp = sTemp + "      <required><![CDATA[" + this.gridFields[i,3].ToString() + "]]></required>\n";
-					sTemp = sTemp + "      <include><![CDATA[" + this.gridFields[i,4].ToString() + "]]></include>\n";
-					sTemp = sTemp + "      <display><![CDATA[" + this.gridFields[i,5].ToString() + "]]></display>\n";
-					sTemp = sTemp + "      <expression><![CDATA[" + this.gridFields[i,6].ToString() + "]]></expression>\n";
-					sTemp = sTemp + "      <expressionvalue><![CDATA[" + this.gridFields[i, 7].ToString() + "]]></expressionvalue>\n";
-					sTemp = sTemp + "    </property>\n";
-					mw.WriteLine(sTemp);
+					try
+					{
+						sTemp = "    <property>\n";
+						sTemp = sTemp + "      <name><![CDATA[" + this.gridFields[i,0].ToString() + "]]></name>\n";
+						sTemp = sTemp + "      <label><![CDATA[" + this.gridFields[i,1].ToString() + "]]></label>\n";
+						sTemp = sTemp + "      <datatype><![CDATA[" + this.gridFields[i,2].ToString() + "]]></datatype>\n";
+						sTemp = sTemp + "      <required><![CDATA[" + this.gridFields[i,3].ToString() + "]]></required>\n";
+						sTemp = sTemp + "      <include><![CDATA[" + this.gridFields[i,4].ToString() + "]]></include>\n";
+						sTemp = sTemp + "      <display><![CDATA[" + this.gridFields[i,5].ToString() + "]]></display>\n";
+						sTemp = sTemp + "      <expression><![CDATA[" + this.gridFields[i,6].ToString() + "]]></expression>\n";
+						sTemp = sTemp + "      <expressionvalue><![CDATA[" + this.gridFields[i, 7].ToString() + "]]></expressionvalue>\n";
+						sTemp = sTemp + "    </property>\n";
+						mw.WriteLine(sTemp);
+					}
+					catch (Exception Ex)
+					{
+					}
 				}
-				catch (Exception Ex)
-				{
-				}
+				mw.WriteLine("  </properties>");
+
+
+				mw.WriteLine("  <hierarchy>");
+				mw.WriteLine("    <nodes>");
+				mw.WriteLine("      <node>");
+				mw.WriteLine("        <title><![CDATA[" +  this.treeView.Nodes[0].Text.ToString()  + "]]></title>");
+				SaveTreeHierarchyNode(mw, this.treeView.Nodes[0], 0);
+				mw.WriteLine("      </node>");
+				mw.WriteLine("    </nodes>");
+				mw.WriteLine("  </hierarchy>");
+
+				mw.WriteLine("</dsLoader>");
 			}
-			mw.WriteLine("  </properties>");
-
-
-			mw.WriteLine("  <hierarchy>");
-			mw.WriteLine("    <nodes>");
-			mw.WriteLine("      <node>");
-			mw.WriteLine("        <title><![CDATA[" +  this.treeView.Nodes[0].Text.ToString()  + "]]></title>");
-			SaveTreeHierarchyNode(mw, this.treeView.Nodes[0], 0);
-			mw.WriteLine("      </node>");
-			mw.WriteLine("    </nodes>");
-			mw.WriteLine("  </hierarchy>");
-
-			mw.WriteLine("</dsLoader>");
-
-			mw.Close();
-			fs.Close();
+			finally
+			{
+				mw.Close();
+				fs.Close();
+			}
 			this.bDirty = false;
 		}
 
@@ -2395,8 +2403,10 @@ namespace DocuPagePro
 			folderBrowserDialog1.Description = "Select root folder containing data folders";
 			folderBrowserDialog1.RootFolder = System.Environment.SpecialFolder.Desktop;
 			folderBrowserDialog1.ShowNewFolderButton = false;
-			this.folderBrowserDialog1.ShowDialog();
-			this.txtDefaultPath.Text = this.folderBrowserDialog1.SelectedPath.ToString();
+			if (this.folderBrowserDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+			{
+				this.txtDefaultPath.Text = this.folderBrowserDialog1.SelectedPath.ToString();
+			}
 		}
 
 		#region Events
@@ -2550,6 +2560,17 @@ namespace DocuPagePro
 			}
 			else
 			{
+				// The deletion goes on after this event, so the row, kept as it is, is restored once deleted.
+				e.Row.AcceptChanges();
+				this.bKeepRow = true;
+			}
+		}
+
+		private void frmTemplate_RowDeleted(object sender, System.Data.DataRowChangeEventArgs e)
+		{
+			if (this.bKeepRow)
+			{
+				this.bKeepRow = false;
 				e.Row.RejectChanges();
 			}
 		}
@@ -3122,6 +3143,10 @@ namespace DocuPagePro
 							System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
 						return;
 					}
+				}
+				else
+				{
+					return;
 				}
 			}
 

@@ -25,10 +25,14 @@ namespace DocuPagePro.Tests
 		{
 			TemplateFile t = WithList();
 			string dir = Batch.Folder("a.tif", "b.tif", "c.tif", "x.pdf");
+			string before = Batch.Folder("z.tif");
 			Ui.Run(() =>
 			{
 				frmMain main = Batch.Start();
+				// A template without Category open before: the new batch's empty values are this template's.
+				Batch.Open(main, new TemplateFile().Write(), Path.Combine(before, "z.tif"));
 				Batch.Open(main, t, Path.Combine(dir, "b.tif"));
+				Assert.Equal(3L, Convert.ToInt64(Batch.Scalar(main, "select count(*) from [File Property Data] where Property_Label='Category'")));
 				CheckedListBox list = Ui.Get<CheckedListBox>(main, "listFiles");
 				Assert.Equal(new[] {"a.tif", "b.tif", "c.tif"}, new[] {"a.tif", "b.tif", "c.tif"}.Where(n => list.Items.Contains(n)));
 				Assert.Equal(3, list.Items.Count);
@@ -168,17 +172,21 @@ namespace DocuPagePro.Tests
 				Batch.Field(main, "Title").Text = "Kept";
 				Ui.Call(main, "DataEntry_Handler", Batch.Field(main, "Title"), EventArgs.Empty);
 				list.SetItemChecked(list.SelectedIndex, false);
+				File.Copy(Path.Combine(dir, "a.tif"), Path.Combine(dir, "c.tif"));
 				using (Dialogs d = Batch.Open(main, t, Path.Combine(dir, "a.tif"), Dialogs.Press("Yes")))
 				{
 					Assert.Contains("Batch already exists in database. Use existing property values?", d.All);
 				}
 				Assert.False(list.GetItemChecked(list.Items.IndexOf("b.tif")));
 				Assert.True(list.GetItemChecked(list.Items.IndexOf("a.tif")));
+				// A file new to the folder joins the reused batch, checked and with empty values.
+				Assert.True(list.GetItemChecked(list.Items.IndexOf("c.tif")));
+				Assert.Equal(2L, Convert.ToInt64(Batch.Scalar(main, "select count(*) from [File Property Data] d inner join [Batch Data] b on d.DocID=b.DocId where b.FileName='c.tif'")));
 				Batch.Choose(main, "b.tif");
 				Assert.Equal("Kept", Batch.Field(main, "Title").Text);
 				// No: the batch starts again, all checked and empty
 				Batch.Open(main, t, Path.Combine(dir, "a.tif"), Dialogs.Press("No"));
-				Assert.Equal(2, list.CheckedItems.Count);
+				Assert.Equal(3, list.CheckedItems.Count);
 				Batch.Choose(main, "b.tif");
 				Assert.Equal("", Batch.Field(main, "Title").Text);
 				Batch.Stop(main);

@@ -8,7 +8,7 @@ namespace DocuPagePro.Tests
 	using Xunit;
 
 	/// <summary>
-	/// T1, T2, T4, T5, T6, T8: the template editor.
+	/// T1 to T6, T8: the template editor.
 	/// </summary>
 	public class TemplateEditorTests
 	{
@@ -114,6 +114,21 @@ namespace DocuPagePro.Tests
 				grid.CurrentCell = new DataGridCell(0, 0);
 				Assert.Equal(4, dt.Rows.Count);
 				Assert.Equal("added", dt.Rows[3][0]);
+				// Delete on a chosen row asks first: No keeps the row, Yes deletes it
+				grid.Select(2);
+				using (new Dialogs(Dialogs.Press("No")))
+				{
+					Ui.Call(grid, "ProcessGridKey", new KeyEventArgs(Keys.Delete));
+				}
+				Assert.Equal(4, dt.DefaultView.Count);
+				Assert.Equal("summary", grid[2, 0]);
+				grid.Select(2);
+				using (new Dialogs(Dialogs.Press("Yes")))
+				{
+					Ui.Call(grid, "ProcessGridKey", new KeyEventArgs(Keys.Delete));
+				}
+				Assert.Equal(3, dt.DefaultView.Count);
+				Assert.Equal("added", grid[2, 0]);
 				f.Dispose();
 			});
 		}
@@ -279,6 +294,46 @@ namespace DocuPagePro.Tests
 				Assert.Equal("Docs (c868) <Root>", g.getTree().Nodes[0].Text);
 				Assert.Equal(3, g.getDataTable().Rows.Count);
 				g.Dispose();
+				f.Dispose();
+				// A template without a hierarchy: Save As fails at the tree, and its file is closed all the same.
+				File.WriteAllText(t.Path, File.ReadAllText(t.Path).Replace("<hierarchy>", "<!--").Replace("</hierarchy>", "-->"));
+				f = Editor(t.Path);
+				using (new Dialogs(Dialogs.Type(copy)))
+				{
+					Record.Exception(() => Ui.Click(f, "menuItem6_Click"));
+				}
+				File.OpenWrite(Path.Combine(Application.StartupPath, copy + ".xml")).Dispose();
+				f.Dispose();
+			});
+		}
+
+		[Fact]
+		public void BrowseButtonsFillThePathsAndACancelKeepsThem()
+		{
+			TemplateFile t = new TemplateFile().Write();
+			string dir = Batch.Folder();
+			Ui.Run(() =>
+			{
+				frmTemplate f = Editor(t.Path);
+				TextBox path = Ui.Get<TextBox>(f, "txtDefaultPath");
+				Ui.Get<FolderBrowserDialog>(f, "folderBrowserDialog1").SelectedPath = dir;
+				using (new Dialogs(Dialogs.Press("OK")))
+				{
+					Ui.Click(f, "cmdDefaultPath_Click");
+				}
+				Assert.Equal(dir, path.Text);
+				path.Text = "/typed";
+				using (new Dialogs(Dialogs.Press("Cancel")))
+				{
+					Ui.Click(f, "cmdDefaultPath_Click");
+				}
+				Assert.Equal("/typed", path.Text);
+				using (new Dialogs(Dialogs.File(typeof(frmMain).Assembly.Location)))
+				{
+					Ui.Click(f, "cmdLoaderPath_Click");
+				}
+				Assert.Equal(typeof(frmMain).Assembly.Location, Ui.Get<TextBox>(f, "txtLoaderPath").Text);
+				Assert.True(Ui.Get<bool>(f, "bDirty"));
 				f.Dispose();
 			});
 		}
