@@ -1832,7 +1832,8 @@ namespace DocuPagePro
 
 		/// <summary>
 		/// Fills the checked list from the files in fPath matching fExt. If this folder already has
-		/// rows in [Batch Data], the user may keep them and their check states. Otherwise the whole
+		/// rows in [Batch Data], the user may keep them and their check states; files new to the
+		/// folder join the batch and files gone from it leave. Otherwise the whole
 		/// table is emptied, each file is inserted checked (-1 is the Access true value), and all
 		/// property rows are recreated empty.
 		/// </summary>
@@ -1915,6 +1916,19 @@ namespace DocuPagePro
 			}
 			else
 			{
+				// Files gone from the folder leave the reused batch.
+				cmd.CommandType = CommandType.Text;
+				cmd.CommandText = "delete from [Batch Data] where Batch_Folder=? and FileName not in (''";
+				cmd.Parameters.AddWithValue("Batch_Folder", lblDirectory.Text);
+				foreach (object item in listFiles.Items)
+				{
+					cmd.CommandText += ",?";
+					cmd.Parameters.AddWithValue("FileName", item.ToString());
+				}
+				cmd.CommandText += ");";
+				cmd.ExecuteNonQuery();
+				cmd.Parameters.Clear();
+
 				// Files new to the reused batch get empty values, as ResetFileMetaData gives every file.
 				strSQL = "INSERT INTO [File Property Data] ( DocID, Property_Label, Property_Value ) ";
 				strSQL += "SELECT [Batch Data].DocId, [Mapped Fields].Property_Label, '' FROM [Batch Data], [Mapped Fields] ";

@@ -162,12 +162,13 @@ namespace DocuPagePro.Tests
 		public void UncheckedFileStaysUncheckedWhenTheBatchIsReused()
 		{
 			TemplateFile t = new TemplateFile().Write();
-			string dir = Batch.Folder("a.tif", "b.tif");
+			string dir = Batch.Folder("a.tif", "b.tif", "d.tif");
 			Ui.Run(() =>
 			{
 				frmMain main = Batch.Start();
 				Batch.Open(main, t, Path.Combine(dir, "a.tif"));
 				CheckedListBox list = Ui.Get<CheckedListBox>(main, "listFiles");
+				File.Delete(Path.Combine(dir, "d.tif"));
 				Batch.Choose(main, "b.tif");
 				Batch.Field(main, "Title").Text = "Kept";
 				Ui.Call(main, "DataEntry_Handler", Batch.Field(main, "Title"), EventArgs.Empty);
@@ -179,9 +180,10 @@ namespace DocuPagePro.Tests
 				}
 				Assert.False(list.GetItemChecked(list.Items.IndexOf("b.tif")));
 				Assert.True(list.GetItemChecked(list.Items.IndexOf("a.tif")));
-				// A file new to the folder joins the reused batch, checked and with empty values.
+				// A file new to the folder joins the reused batch, checked and with empty values; a file gone leaves it.
 				Assert.True(list.GetItemChecked(list.Items.IndexOf("c.tif")));
 				Assert.Equal(2L, Convert.ToInt64(Batch.Scalar(main, "select count(*) from [File Property Data] d inner join [Batch Data] b on d.DocID=b.DocId where b.FileName='c.tif'")));
+				Assert.Equal(0L, Convert.ToInt64(Batch.Scalar(main, "select count(*) from [Batch Data] where FileName='d.tif'")));
 				Batch.Choose(main, "b.tif");
 				Assert.Equal("Kept", Batch.Field(main, "Title").Text);
 				// No: the batch starts again, all checked and empty
