@@ -27,7 +27,7 @@ case "$1" in
 		;;
 	start)
 		dotnet build DocuPagePro.slnx >/dev/null
-		mono 002_DocuPagePro/bin/Debug/net48/DocuPagePro.exe
+		mono DocuPagePro/bin/Debug/net48/DocuPagePro.exe
 		;;
 	*)
 		echo "usage: ./run.sh test|start" >&2

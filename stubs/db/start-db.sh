@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # STAND-IN: starts the MariaDB server that stands for the program's Access database, or finds it
-# running. On first use it creates the data folder, the database from 002_DocuPagePro/DocupagePro.sql
+# running. On first use it creates the data folder, the database from DocuPagePro/DocupagePro.sql
 # and an anonymous account on 127.0.0.1 with rights on that database only, which the ODBC driver
 # uses (the connection string names no server, user or database).
 set -e
@@ -20,6 +20,6 @@ if ! mariadb-admin --socket="$sock" ping >/dev/null 2>&1; then
 fi
 if ! mariadb --socket="$sock" -e 'USE docupagepro' >/dev/null 2>&1; then
 	mariadb --socket="$sock" -e 'CREATE DATABASE docupagepro'
-	mariadb --socket="$sock" docupagepro < "$here/../../002_DocuPagePro/DocupagePro.sql"
+	mariadb --socket="$sock" docupagepro < "$here/../../DocuPagePro/DocupagePro.sql"
 	mariadb --socket="$sock" -e "CREATE USER IF NOT EXISTS ''@'127.0.0.1'; GRANT ALL ON docupagepro.* TO ''@'127.0.0.1'"
 fi
