@@ -51,29 +51,29 @@ namespace SCRIBBLELib {
         /// <summary>
         ///MouseMove
         /// </summary>
-        public void MouseMove(short a, short b, int c, int d) {
+        public void MouseMove(short Button, short Shift, int x, int y) {
             // The four mouse arguments are passed through unchanged and in the same order to the
             // handler.
             if ((this.m_MouseMoveDelegate != null)) {
-                this.m_MouseMoveDelegate(a, b, c, d);
+                this.m_MouseMoveDelegate(Button, Shift, x, y);
             }
         }
         
         /// <summary>
         ///MouseDown
         /// </summary>
-        public void MouseDown(short a, short b, int c, int d) {
+        public void MouseDown(short Button, short Shift, int x, int y) {
             if ((this.m_MouseDownDelegate != null)) {
-                this.m_MouseDownDelegate(a, b, c, d);
+                this.m_MouseDownDelegate(Button, Shift, x, y);
             }
         }
         
         /// <summary>
         ///MouseUp
         /// </summary>
-        public void MouseUp(short a, short b, int c, int d) {
+        public void MouseUp(short Button, short Shift, int x, int y) {
             if ((this.m_MouseUpDelegate != null)) {
-                this.m_MouseUpDelegate(a, b, c, d);
+                this.m_MouseUpDelegate(Button, Shift, x, y);
             }
         }
         
@@ -95,7 +95,7 @@ namespace SCRIBBLELib {
     /// <summary>
     ///Proxy class for sink interface _DImageViewerEvents
     /// </summary>
-    internal sealed partial class _DImageViewerEvents_EventProvider : object, _DImageViewerEvents_Event, System.IDisposable {
+    internal sealed partial class _DImageViewerEvents_EventProvider : _DImageViewerEvents_Event, System.IDisposable {
         
         private System.Runtime.InteropServices.ComTypes.IConnectionPointContainer m_ConnectionPointContainer;
         
@@ -110,30 +110,13 @@ namespace SCRIBBLELib {
         /// </summary>
         private void Init() {
             System.Runtime.InteropServices.ComTypes.IConnectionPoint pICP = null;
-            // These sixteen bytes form the interface identifier passed to FindConnectionPoint.
-            // Editing any byte makes the lookup ask for a different interface.
-            System.Guid m_uuidDIID = new System.Guid(new byte[] {
-                        130,
-                        2,
-                        70,
-                        201,
-                        237,
-                        62,
-                        208,
-                        17,
-                        166,
-                        71,
-                        0,
-                        160,
-                        201,
-                        30,
-                        247,
-                        185});
-            // FindConnectionPoint is asked for the outgoing interface identified by the GUID built
-            // above. The result is stored as the single connection point that every sink helper of
-            // this provider advises on.
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref m_uuidDIID, out pICP);
-            this.m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pICP));
+            // The interface identifier passed to FindConnectionPoint: that of the event interface.
+            System.Guid uuidDIID = typeof(_DImageViewerEvents).GUID;
+            // FindConnectionPoint is asked for the outgoing interface identified by that GUID. The
+            // result is stored as the single connection point that every sink helper of this
+            // provider advises on.
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref uuidDIID, out pICP);
+            this.m_ConnectionPoint = pICP;
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         
@@ -473,7 +456,7 @@ namespace SCRIBBLELib {
     [System.Runtime.InteropServices.Guid("C9460283-3EED-11D0-A647-00A0C91EF7B9")]
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
     [System.Runtime.InteropServices.ComSourceInterfaces("SCRIBBLELib._DImageViewerEvents\0\0")]
-    [System.Runtime.InteropServices.TypeLibType(((short)(34)))]
+    [System.Runtime.InteropServices.TypeLibType(System.Runtime.InteropServices.TypeLibTypeFlags.FCanCreate | System.Runtime.InteropServices.TypeLibTypeFlags.FControl)]
     public partial class ImageViewerClass : _DImageViewer, ImageViewer, _DImageViewerEvents_Event {
         
         /// <summary>
