@@ -18,7 +18,8 @@ namespace AxSCRIBBLELib
         public AxImageViewerEventMulticaster(AxImageViewer parent)
         {
             this.parent = parent;
-        }        public virtual void Click()
+        }
+        public virtual void Click()
         {
             EventArgs e = new EventArgs();
             parent.RaiseOnClickEvent(parent, e);
