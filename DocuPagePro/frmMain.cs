@@ -1506,7 +1506,7 @@ namespace DocuPagePro
 				return;
 			}
 
-			ds_pct = ((double)Convert.ToDouble((zoom.Substring(0, (zoom.Length-1)))) /(double) 100);
+			ds_pct = Convert.ToDouble(zoom.Substring(0, zoom.Length-1)) / 100;
 			axImageViewer1.View = 8;
 			axImageViewer1.ViewSize = ds_pct;	
 		}
@@ -2140,8 +2140,6 @@ namespace DocuPagePro
 			}
 			
 			fName = listFiles.Items[fIndex].ToString();
-
-			string TmpDir = lblDirectory.Text.ToString();
 
 			strSQL = "select DocID from [Batch Data] where ";
 			strSQL += "[Batch_Folder]='" + fSQL(lblDirectory.Text.ToString()) + "' and ";
@@ -3248,11 +3246,9 @@ namespace DocuPagePro
 				if (iExpiration > 0)
 				{
 					System.DateTime myDate = DateTime.Now;
-					months = Convert.ToInt32(myDate.Month);
-					System.DateTime myDate1 = DateTime.Now;
-					days = Convert.ToInt32(myDate1.Day);
-					System.DateTime myDate2 = DateTime.Now;
-					years = Convert.ToInt32(myDate2.Year) + iExpiration;
+					months = myDate.Month;
+					days = myDate.Day;
+					years = myDate.Year + iExpiration;
 					tmStmp = years + "/" + months + "/" + days;
 					ofile.WriteLine("setprops \"%ItemHandle%\" \"expiration_date=" + tmStmp + "\"");
 				}
@@ -3437,11 +3433,9 @@ namespace DocuPagePro
 				if (iExpiration > 0)
 				{
 					System.DateTime myDate = DateTime.Now;
-					months = Convert.ToInt32(myDate.Month);
-					System.DateTime myDate1 = DateTime.Now;
-					days = Convert.ToInt32(myDate1.Day);
-					System.DateTime myDate2 = DateTime.Now;
-					years = Convert.ToInt32(myDate2.Year) + iExpiration;
+					months = myDate.Month;
+					days = myDate.Day;
+					years = myDate.Year + iExpiration;
 					tmStmp = years + "/" + months + "/" + days;
 					ofile.WriteLine("setprops \"%ItemHandle%\" \"expiration_date=" + tmStmp + "\"");
 				}
@@ -3524,18 +3518,14 @@ namespace DocuPagePro
 						try
 						{
 							System.DateTime myDate = Convert.ToDateTime(val);
-							int months = Convert.ToInt32(myDate.Month);
-							System.DateTime myDate1 = Convert.ToDateTime(val);
-							int days = Convert.ToInt32(myDate1.Day);
-							System.DateTime myDate2 = Convert.ToDateTime(val);
-							int years = Convert.ToInt32(myDate2.Year);
+							int months = myDate.Month;
+							int days = myDate.Day;
+							int years = myDate.Year;
 							val = years + "-" + months + "-" + days;
-							System.DateTime myDate3 = DateTime.Now;
-							int hours = myDate3.Hour;
-							System.DateTime myDate4 = DateTime.Now;
-							int mins = myDate4.Minute;
-							System.DateTime myDate5 = DateTime.Now;
-							int sec = myDate5.Second;
+							System.DateTime now = DateTime.Now;
+							int hours = now.Hour;
+							int mins = now.Minute;
+							int sec = now.Second;
 							val = val + "T";
 							if (hours.ToString().Length == 1)
 							{
