@@ -971,8 +971,8 @@ namespace DocuPagePro
 			txtDefaultPath.Text = "";
 			txtLogin.Text = "";
 			txtPassword.Text = "";
-			cmbExpiration.Value = (decimal) 0;
-			cmbTimeout.Value = (decimal) 3000;
+			cmbExpiration.Value = 0;
+			cmbTimeout.Value = 3000;
 			chkLoadType.Checked = false;
 			chkVersions.Checked = false;
 			chkCreateHierarchy.Checked = true;
@@ -1042,7 +1042,6 @@ namespace DocuPagePro
 			comboCol.MappingName = "Data Type";
 			comboCol.Width = 200;
 			comboCol.cbValues.DataSource = typeView;
-			comboCol.cbValues.DisplayMember = "Data Type";
 			comboCol.cbValues.DisplayMember = "Data Type";
 			comboCol.cbValues.ValueMember = "Data Type";
 
@@ -1971,7 +1970,7 @@ namespace DocuPagePro
 		private void cmdLoaderPath_Click(object sender, System.EventArgs e)
 		{
 			this.openFileDialog1.InitialDirectory = System.Windows.Forms.Application.StartupPath;
-			this.openFileDialog1.Title = "Select path to Xerox DsAxess.exe Loader"; ;
+			this.openFileDialog1.Title = "Select path to Xerox DsAxess.exe Loader";
 			this.openFileDialog1.FileName = "";
 			this.openFileDialog1.DefaultExt = "exe";
 			this.openFileDialog1.Filter = "Exe (*.exe)|*.exe";
@@ -2015,7 +2014,7 @@ namespace DocuPagePro
 				}
 			}
 			this.openFileDialog1.InitialDirectory = System.Windows.Forms.Application.StartupPath;
-			this.openFileDialog1.Title = "Select template to open"; ;
+			this.openFileDialog1.Title = "Select template to open";
 			this.openFileDialog1.FileName = "";
 			this.openFileDialog1.DefaultExt = ".xml";
 			this.openFileDialog1.Filter = "Template (*.xml)|*.xml";
@@ -3067,7 +3066,7 @@ namespace DocuPagePro
 		#region public functions
 		public TreeView getTree()
 		{
-			return (TreeView) this.treeView;
+			return this.treeView;
 		}
 		#endregion
 
