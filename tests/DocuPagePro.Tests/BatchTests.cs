@@ -9,7 +9,7 @@ namespace DocuPagePro.Tests
 	using Xunit;
 
 	/// <summary>
-	/// M2 to M8: a batch folder opened with a template, browsed, viewed, entered, checked, cleared and proofed.
+	/// A batch folder opened with a template, browsed, viewed, entered, checked, cleared and proofed.
 	/// </summary>
 	public class BatchTests
 	{

@@ -12,7 +12,7 @@ namespace DocuPagePro.Tests
 	using Xunit.Abstractions;
 
 	/// <summary>
-	/// M12: Template > Exit. Exit ends the UI thread's message loop and closes every window, so it runs last.
+	/// Template > Exit. Exit ends the UI thread's message loop and closes every window, so it runs last.
 	/// </summary>
 	public class ExitTests
 	{

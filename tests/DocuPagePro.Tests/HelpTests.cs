@@ -8,7 +8,7 @@ namespace DocuPagePro.Tests
 	using Xunit;
 
 	/// <summary>
-	/// M13: Help > Contents opens the help document beside the program.
+	/// Help > Contents opens the help document beside the program.
 	/// </summary>
 	public class HelpTests
 	{

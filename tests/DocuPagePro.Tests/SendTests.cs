@@ -7,7 +7,7 @@ namespace DocuPagePro.Tests
 	using Xunit;
 
 	/// <summary>
-	/// M9 and T7: sending a batch through the loader, and checking a login, against the loader's
+	/// Sending a batch through the loader, and checking a login, against the loader's
 	/// stand-in and its store folder.
 	/// </summary>
 	public class SendTests

@@ -8,7 +8,7 @@ namespace DocuPagePro.Tests
 	using Xunit;
 
 	/// <summary>
-	/// M1, M10, M11, M14: the window and its Template and Help menus.
+	/// The window and its Template and Help menus.
 	/// </summary>
 	public class StartTests
 	{

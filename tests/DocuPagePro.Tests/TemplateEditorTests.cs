@@ -8,7 +8,7 @@ namespace DocuPagePro.Tests
 	using Xunit;
 
 	/// <summary>
-	/// T1 to T6, T8: the template editor.
+	/// The template editor.
 	/// </summary>
 	public class TemplateEditorTests
 	{
