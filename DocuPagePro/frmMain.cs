@@ -2371,8 +2371,8 @@ namespace DocuPagePro
 			string expr;
 			string expExp;
 			string val;
-			string err = "";
-			bool inErr = true;
+			string cmds = "";
+			bool bPassed = true;
 			string errFlds = "";
 
 			if (listFiles.CheckedItems.Count == 0)
@@ -2407,15 +2407,15 @@ namespace DocuPagePro
 				MessageBox.Show(this, "No property values entered. Enter property data.", "Data Entry Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				drEmpty.Close();
 				drEmpty = null;
-				inErr = false;
-				return inErr;
+				bPassed = false;
+				return bPassed;
 			}
 
 			drEmpty.Close();
 			drEmpty = null;
 
 			// Look for duplicate filenames
-			err = "SELECT [Mapped Properties to Load].FileName, [Mapped Properties to Load].ExpressionExpanded FROM [Mapped Properties to Load] "
+			cmds = "SELECT [Mapped Properties to Load].FileName, [Mapped Properties to Load].ExpressionExpanded FROM [Mapped Properties to Load] "
 				+ "INNER JOIN [Batch Data] ON [Mapped Properties to Load].DocId = [Batch Data].DocId WHERE "
 				+ "((([Mapped Properties to Load].ExpressionExpanded) In (SELECT [ExpressionExpanded] FROM [Mapped Properties to Load] As Tmp GROUP BY "
 				+ "[ExpressionExpanded] HAVING Count(*)>1 )) "
@@ -2423,7 +2423,7 @@ namespace DocuPagePro
 				+ "ORDER BY [Mapped Properties to Load].FileName, [Mapped Properties to Load].ExpressionExpanded;";
 				
 			cmd1.CommandType = CommandType.Text;
-			cmd1.CommandText = err;
+			cmd1.CommandText = cmds;
 
 			OdbcDataReader drDups = cmd1.ExecuteReader();
 
@@ -2446,7 +2446,7 @@ namespace DocuPagePro
 				errFlds = errFlds + "</table>\n";
 				drDups.Close();
 				drDups = null;
-				inErr = false;
+				bPassed = false;
 			}
 			else
 			{
@@ -2458,7 +2458,7 @@ namespace DocuPagePro
 			// look for required fields which are empty, those are errors
 			cmd1.CommandType = CommandType.Text;
 			// Required is compared with -1, the Access true value.
-			err = "SELECT [Mapped Properties to Load].FileName, [Mapped Properties to Load].Property_Label, [Mapped Properties to Load].DataType, "
+			cmds = "SELECT [Mapped Properties to Load].FileName, [Mapped Properties to Load].Property_Label, [Mapped Properties to Load].DataType, "
 				+ "[Mapped Properties to Load].Required, [Mapped Properties to Load].Include, [Mapped Properties to Load].Display, "
 				+ "[Mapped Properties to Load].IsExpression, [Mapped Properties to Load].ExpressionValue, [Mapped Properties to Load].ExpressionExpanded, "
 				+ "[Mapped Properties to Load].Property_Value FROM [Batch Data] INNER JOIN [Mapped Properties to Load] ON [Batch Data].FileName = [Mapped Properties to Load].FileName "
@@ -2469,7 +2469,7 @@ namespace DocuPagePro
 				+ "AND (([Mapped Properties to Load].Docushare_Property)<>'filename')) "
 				+ "ORDER BY [Mapped Properties to Load].FileName, [Mapped Properties to Load].Property_Label;";
 
-			cmd1.CommandText = err;
+			cmd1.CommandText = cmds;
 
 			OdbcDataReader dr = cmd1.ExecuteReader();
 
@@ -2478,7 +2478,7 @@ namespace DocuPagePro
 			{
 				// The early success return needs both no empty required fields and no duplicates.
 				// Duplicates alone still write the report, with an empty error table.
-				if (inErr)
+				if (bPassed)
 				{
 					if (bShowReport)
 					{
@@ -2486,7 +2486,7 @@ namespace DocuPagePro
 					}
 					dr.Close();
 					dr = null;
-					return inErr;
+					return bPassed;
 				}
 			}
 
@@ -2605,7 +2605,7 @@ namespace DocuPagePro
 						if (expExp.Equals(""))
 						{
 							sw.WriteLine("<td><b>ERROR</b>");
-							inErr = false;
+							bPassed = false;
 						}
 						else
 						{
@@ -2628,7 +2628,7 @@ namespace DocuPagePro
 					if (expExp.Equals(""))
 					{
 						sw.WriteLine("<td><b>ERROR</b>");
-						inErr = false;
+						bPassed = false;
 					}
 					else
 					{
@@ -2661,7 +2661,7 @@ namespace DocuPagePro
 				fr = null;
 			}
 
-			return inErr;
+			return bPassed;
 		}
 
 		/// <summary>
@@ -2680,7 +2680,7 @@ namespace DocuPagePro
 			int isExpr;
 			string expr;
 			string val;
-			bool inErr = true;
+			bool bPassed = true;
 			OdbcCommand cmd1 = null;
 
 			if (File.Exists(strProofFile))
@@ -2690,8 +2690,8 @@ namespace DocuPagePro
 
 			if (!ProofContentReport(false))
 			{
-				inErr = false;
-				return inErr;
+				bPassed = false;
+				return bPassed;
 			}
 
 			cmd1 = new OdbcCommand();
@@ -2712,7 +2712,7 @@ namespace DocuPagePro
 			if (!dr.HasRows)
 			{
 				MessageBox.Show(this, "No data found to be loaded to DocuShare!", "Send", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-				inErr = false;
+				bPassed = false;
 			}
 			else
 			{
@@ -2811,7 +2811,7 @@ namespace DocuPagePro
 			cmd1.Dispose();
 			cmd1 = null;
 
-			return inErr;
+			return bPassed;
 		}
 
 		/// <summary>
@@ -2920,7 +2920,7 @@ namespace DocuPagePro
 		/// </summary>
 		private bool ProcessLogFile(StreamWriter of, string fname)
 		{
-			bool iRet	= true;
+			bool bRet	= true;
 			bool logout = false;
 		
 			string err = "";
@@ -2942,13 +2942,13 @@ namespace DocuPagePro
 				if (err.StartsWith("SUCCESS!"))
 				{
 					of.WriteLine("<li>" + err + "</li>");
-					iRet = true;
+					bRet = true;
 				}
 
 				if (err.StartsWith("FAILURE!"))
 				{
 					of.WriteLine("<li><b>" + err + "</b></li>");
-					iRet = false;
+					bRet = false;
 				}
 
 				// IndexOf > 0 matches "logout" only after the first character of a line; a line
@@ -2963,18 +2963,18 @@ namespace DocuPagePro
 			if (!logout)
 			{
 				of.WriteLine("<li>Logout failed. Premature load failure.</li>");
-				iRet = false;
+				bRet = false;
 			}
 			else
 			{
 				of.WriteLine("<li>Logout success. All files processed.</li>");
 			}
-			return iRet;
+			return bRet;
 		}
 		//old method
 		private bool ProcessLogFile_original(string fname)
 		{
-			bool iRet	= true;
+			bool bRet	= true;
 			bool logout = false;
 		
 			string err = "";
@@ -3007,13 +3007,13 @@ namespace DocuPagePro
 				if (err.StartsWith("SUCCESS!"))
 				{
 					ofile.WriteLine("<li>" + err + "</li>");
-					iRet = true;
+					bRet = true;
 				}
 
 				if (err.StartsWith("FAILURE!"))
 				{
 					ofile.WriteLine("<li><b>" + err + "</b></li>");
-					iRet = false;
+					bRet = false;
 				}
 
 				if (err.IndexOf("logout")> 0)
@@ -3026,7 +3026,7 @@ namespace DocuPagePro
 			if (!logout)
 			{
 				ofile.WriteLine("<li>Logout failed. Premature load failure.</li>");
-				iRet = false;
+				bRet = false;
 			}
 			else
 			{
@@ -3038,7 +3038,7 @@ namespace DocuPagePro
 			ofile.WriteLine("</html>");
 			ofile.Close();
 
-			return iRet;
+			return bRet;
 		}
 
 		/// <summary>
@@ -3680,15 +3680,12 @@ namespace DocuPagePro
 			}
 			else if (tn.Text.IndexOf("<Default>") > 0)
 			{
-				if (tn.Text.IndexOf("<Default>") > 0)
-				{
-					postTxt = @" <Default>";
-					tdata = tn.Text.Replace(postTxt, "");	
-					int i = tdata.IndexOf(" (c");
-					string junk = tdata.Substring(0, i);
-					title = tdata.Substring(i+2, tdata.Length-i-3);
-					tdata = title;
-				}
+				postTxt = @" <Default>";
+				tdata = tn.Text.Replace(postTxt, "");	
+				int i = tdata.IndexOf(" (c");
+				string junk = tdata.Substring(0, i);
+				title = tdata.Substring(i+2, tdata.Length-i-3);
+				tdata = title;
 			}
 			else if (tn.Text.IndexOf("<SubCol>") > 0)
 			{
