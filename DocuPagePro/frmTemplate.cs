@@ -1022,14 +1022,14 @@ namespace DocuPagePro
 
 			DataGridTableStyle tableStyle = new DataGridTableStyle();
 
-			// Adding text colum for row0
+			// Adding text column for the property
 			DataGridTextBoxColumn boundCol = new DataGridTextBoxColumn();
 			boundCol.HeaderText = "Docushare Property";
 			boundCol.MappingName = "Docushare Property";
 			boundCol.Width = 200;
 			tableStyle.GridColumnStyles.Add(boundCol);
 
-			// Adding text colum for row1
+			// Adding text column for its label
 			DataGridTextBoxColumn textCol = new DataGridTextBoxColumn();
 			textCol.HeaderText = "Property Label";
 			textCol.MappingName = "Property Label";
@@ -1048,33 +1048,33 @@ namespace DocuPagePro
 			tableStyle.PreferredRowHeight = comboCol.cbValues.Height;
 			tableStyle.GridColumnStyles.Add(comboCol);
 
-			// Adding CheckBox colum for row0
+			// Adding CheckBox column for Required
+			DataGridBoolColumn requiredCol = new DataGridBoolColumn();
+			requiredCol.HeaderText = "Required";
+			requiredCol.MappingName = "Required";
+			requiredCol.Width = 200;
+			tableStyle.GridColumnStyles.Add(requiredCol);
+
+			// Adding CheckBox column for Include
 			DataGridBoolColumn includeCol = new DataGridBoolColumn();
-			includeCol.HeaderText = "Required";
-			includeCol.MappingName = "Required";
+			includeCol.HeaderText = "Include";
+			includeCol.MappingName = "Include";
 			includeCol.Width = 200;
 			tableStyle.GridColumnStyles.Add(includeCol);
 
-			// Adding CheckBox colum for row1
-			DataGridBoolColumn inDSCol = new DataGridBoolColumn();
-			inDSCol.HeaderText = "Include";
-			inDSCol.MappingName = "Include";
-			inDSCol.Width = 200;
-			tableStyle.GridColumnStyles.Add(inDSCol);
-
-			// Adding CheckBox colum for row1
-			DataGridBoolColumn expCol = new DataGridBoolColumn();
-			expCol.HeaderText = "Display";
-			expCol.MappingName = "Display";
-			expCol.Width = 200;
-			tableStyle.GridColumnStyles.Add(expCol);
-
-			// Adding CheckBox colum for row1
+			// Adding CheckBox column for Display
 			DataGridBoolColumn displayCol = new DataGridBoolColumn();
-			displayCol.HeaderText = "Expression";
-			displayCol.MappingName = "Expression";
+			displayCol.HeaderText = "Display";
+			displayCol.MappingName = "Display";
 			displayCol.Width = 200;
 			tableStyle.GridColumnStyles.Add(displayCol);
+
+			// Adding CheckBox column for Expression
+			DataGridBoolColumn expressionCol = new DataGridBoolColumn();
+			expressionCol.HeaderText = "Expression";
+			expressionCol.MappingName = "Expression";
+			expressionCol.Width = 200;
+			tableStyle.GridColumnStyles.Add(expressionCol);
 
 			// Adding read-only text column for the expression value
 			DataGridTextBoxColumn exprVal = new DataGridTextBoxColumn();
@@ -1471,10 +1471,6 @@ namespace DocuPagePro
 			}
 			string sOut = "";
 
-			if ((treeView.SelectedNode == null))
-			{
-				return;
-			}
 			InputBox.Show(this.pDocushareProperties, sTreeSubCollectionComment, ref sOut);
 			
 			if (sOut.Equals(""))
@@ -1494,10 +1490,6 @@ namespace DocuPagePro
 			}
 			string sOut = "";
 
-			if ((treeView.SelectedNode == null))
-			{
-				return;
-			}
 			InputBox.Show(this.pDocushareProperties, sTreePropertyNodeComment, ref sOut);
 			
 			if (sOut.Equals(""))
